@@ -164,6 +164,23 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 	}
 
+	/// <summary>
+	/// Both players start on spot 0; the host plays playerHost, the guest playerGuest.
+	/// </summary>
+	public void Init_MultiMode( bool isHost )
+	{
+		playerHost = LoadModel( "ShotDerby/D_team_center_lod_set" );
+		playerGuest = LoadModel( "ShotDerby/D_team_forward_lod_set" );
+		playerHost.transform.position = playerGuest.transform.position = shootPosArray[ 0 ];
+
+		playerMe = isHost ? playerHost : playerGuest;
+		playerEnemy = isHost ? playerGuest : playerHost;
+		playerMe.isMe = true;
+		Set_Camera( playerMe.transform );
+
+		UI_ShotDerbyIngame.instance.root_Sync.SetActive( true );
+	}
+
 	Player_ShotDerby LoadModel( string modelStr )
 	{
 		GameObject model = Resources.Load( modelStr ) as GameObject;
@@ -201,8 +218,8 @@ public class GameLogic_Shotderby : MonoBehaviour
 		cameraTrans.localEulerAngles = new Vector3( -9.384094f, 0f, 0f );
 
 		camTween = cameraTrans.gameObject.GetComponent< TweenRotation >();
-		// The callback is added on each call, so repeated calls on the same tween add it again.
-		camTween.AddOnFinished( CamTweenFinish );
+		// Set, not added: the tutorial calls this a second time on the same tween.
+		camTween.SetOnFinished( CamTweenFinish );
 	}
 
 	bool isReverse;
@@ -340,7 +357,14 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 		}
 
-		Finish_SingleMode();
+		if( playerEnemy != null )
+		{
+			Finish_MultiMode();
+		}
+		else
+		{
+			Finish_SingleMode();
+		}
 	}
 
 	IEnumerator Co_Alram()
@@ -528,7 +552,14 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 	public void GoalSuccess( Player_ShotDerby player, ShotderbyGoalType goalType , bool isFever, bool isSpecial)
 	{
-		GoalSuccess_Single( goalType, isFever, isSpecial );
+		if( playerEnemy != null )
+		{
+			GoalSuccess_Multi( player, goalType, isFever, isSpecial );
+		}
+		else
+		{
+			GoalSuccess_Single( goalType, isFever, isSpecial );
+		}
 	}
 
 	/// <summary>
