@@ -33,10 +33,13 @@ public class ShotDerbyTests
 		Play( "click Lobby " + button, "wait 1" );
 	}
 
-	string Shoot( string swipe, int spot = 0 )
+	/// <summary>
+	/// A swipe from spot 0, where every rim result is reachable.
+	/// </summary>
+	string Shoot( string swipe )
 	{
-		Game.playerMe.curPosIndex = spot;
-		Game.playerMe.transform.position = Game.shootPosArray[ spot ];
+		Game.playerMe.curPosIndex = 0;
+		Game.playerMe.transform.position = Game.shootPosArray[ 0 ];
 		screen.GetStringBuilder().Clear();
 		return Play( "swipe " + swipe, "wait 3" );
 	}
