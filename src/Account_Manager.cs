@@ -46,7 +46,7 @@ public class Account_Manager : MonoBehaviour
 		SaveGameData( null );
 	}
 
-	public void IncreamentDailyMission( MissionType type )
+	public void IncrementDailyMission( MissionType type )
 	{
 		gameData.missionCount[ (int)type ]++;
 	}

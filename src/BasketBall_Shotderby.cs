@@ -28,7 +28,7 @@ public class BasketBall_Shotderby : MonoBehaviour {
 	/// <summary>
 	/// Resets the goal type to clean on every throw; later backboard or ring contact downgrades it.
 	/// </summary>
-	public void ShootRelese( Vector3 vel, bool isFeverMode )
+	public void ShootRelease( Vector3 vel, bool isFeverMode )
 	{
 		goalType = ShotderbyGoalType.GoalType_Clean;
 		isGoalSuccess = false;
@@ -74,14 +74,14 @@ public class BasketBall_Shotderby : MonoBehaviour {
 	private void Update()
 	{
 		Check_BallStop();
-		Check_BallDwon();
+		Check_BallDown();
 	}
 
 	/// <summary>
 	/// A shot counts as finished once the ball is falling and below 2.5 units while still under
 	/// physics; a goal is judged before this point by the trigger.
 	/// </summary>
-	private void Check_BallDwon()
+	private void Check_BallDown()
 	{
 		if( player == null ) return;
 
@@ -91,7 +91,7 @@ public class BasketBall_Shotderby : MonoBehaviour {
 			{
 				if( transform.position.y < 2.50f )
 				{
-					ChangState();
+					ChangeState();
 				}
 			}
 		}
@@ -101,7 +101,7 @@ public class BasketBall_Shotderby : MonoBehaviour {
 	/// Runs once per ball, because DestroyBall removes this component and so stops further Update
 	/// calls.
 	/// </summary>
-	void ChangState()
+	void ChangeState()
 	{
 		// Opponent balls only need cleanup; no score text, combo or movement is driven from them.
 		if( player.isMe == false )
@@ -169,7 +169,7 @@ public class BasketBall_Shotderby : MonoBehaviour {
 	private float moveStopTime;
 	/// <summary>
 	/// A ball resting on the rim or floor for 0.3 s below 0.5 speed is pushed forward at 5 units so
-	/// the shot always ends through Check_BallDwon.
+	/// the shot always ends through Check_BallDown.
 	/// </summary>
 	private void Check_BallStop()
 	{
@@ -251,7 +251,7 @@ public class BasketBall_Shotderby : MonoBehaviour {
 		else if( collision.collider.CompareTag( "Goal" ) == true )
 		{
 			Sound_Manager.PlaySound_Effect( SoundClipType.SoundClipType_ShottingBounce );
-			InPlayManager.Instnace.southGoal.ShotderbyCollisionRing();
+			InPlayManager.Instance.southGoal.ShotderbyCollisionRing();
 
 			// Rim contact turns a clean shot into normal, but never takes away an earlier bank.
 			if( collision.collider.gameObject != GameLogic_Shotderby.instance.goal.gameObject )

@@ -43,18 +43,18 @@ public class GameLogic_Shotderby : MonoBehaviour
 	public int comboCount = -1;
 
 //scene
-	public static string[] sceneAraay = new string[] { "2. Game_Village", "2. Game_Championship", "Court_City_Night", "Court_village_Night", "Court_Beach",  "2. Game_Downtown", }; 
+	public static string[] sceneArray = new string[] { "2. Game_Village", "2. Game_Championship", "Court_City_Night", "Court_village_Night", "Court_Beach",  "2. Game_Downtown", }; 
 
 	private void Awake()
 	{
 		instance = this;
-		goal = InPlayManager.Instnace.southGoal;
-		pos_BackBoard = InPlayManager.Instnace.pos_BackBoard;
+		goal = InPlayManager.Instance.southGoal;
+		pos_BackBoard = InPlayManager.Instance.pos_BackBoard;
 
 		groundGoalPos = goal.transform.position;
 		groundGoalPos.y = 0f;
-		InPlayManager.Instnace.north.Set_ShotDerby();
-		InPlayManager.Instnace.south.Set_ShotDerby();
+		InPlayManager.Instance.north.Set_ShotDerby();
+		InPlayManager.Instance.south.Set_ShotDerby();
 		Init_ShootPosArray();
 
 		// Picks one of three in-game tracks with roughly equal chance.
@@ -160,7 +160,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 		playerHost.isMe = true;
 		playerMe = playerHost;
 
-		Account_Manager.instance.IncreamentDailyMission( MissionType.Shotderby_SinglePlay );
+		Account_Manager.instance.IncrementDailyMission( MissionType.Shotderby_SinglePlay );
 
 	}
 
@@ -207,9 +207,9 @@ public class GameLogic_Shotderby : MonoBehaviour
 	/// </summary>
 	public void Set_Camera( Transform parent )
 	{
-		InPlayManager.Instnace.gameViewCamera.enabled = false;
+		InPlayManager.Instance.gameViewCamera.enabled = false;
 		
-		Transform cameraTrans = InPlayManager.Instnace.gameViewCamera.transform;
+		Transform cameraTrans = InPlayManager.Instance.gameViewCamera.transform;
 		cameraTrans.parent = parent;
 		
 		cameraTrans.localRotation = Quaternion.identity;
@@ -305,7 +305,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 	IEnumerator Co_ShotderbyTimer()
 	{
 		remainTime = singleMaxTime;
-		bool isAlram = false;
+		bool isAlarm = false;
 
 		UI_ShotDerbyIngame.instance.Set_Timer( remainTime, singleMaxTime );
 
@@ -317,10 +317,10 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 			UI_ShotDerbyIngame.instance.Set_Timer( remainTime, singleMaxTime );
 
-			if( isAlram == false && remainTime <= 5f )
+			if( isAlarm == false && remainTime <= 5f )
 			{
-				isAlram = true;
-				StartCoroutine( Co_Alram() );
+				isAlarm = true;
+				StartCoroutine( Co_Alarm() );
 			}
 
 
@@ -367,7 +367,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 		}
 	}
 
-	IEnumerator Co_Alram()
+	IEnumerator Co_Alarm()
 	{
 		int i = 0;
 
@@ -429,7 +429,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 		{
 			winnerResult = 0;
 			plusPoint = 10;
-			Account_Manager.instance.IncreamentDailyMission( MissionType.Shotderby_MultiWin );
+			Account_Manager.instance.IncrementDailyMission( MissionType.Shotderby_MultiWin );
 		}
 		else if( curScore < enemyScore )
 		{
@@ -570,11 +570,11 @@ public class GameLogic_Shotderby : MonoBehaviour
 	{
 		if( goalType == ShotderbyGoalType.GoalType_Clean )
 		{
-			Account_Manager.instance.IncreamentDailyMission( MissionType.Shotderby_SingleCleanshot );
+			Account_Manager.instance.IncrementDailyMission( MissionType.Shotderby_SingleCleanshot );
 		}
 		else if( goalType == ShotderbyGoalType.GoalType_Bank )
 		{
-			Account_Manager.instance.IncreamentDailyMission( MissionType.Shotderby_SingleBankshot );
+			Account_Manager.instance.IncrementDailyMission( MissionType.Shotderby_SingleBankshot );
 		}
 
 		if( isFever == true )
@@ -630,7 +630,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 				Sound_Manager.SetVolume_BGM( 0f );
 				Sound_Manager.PlaySound_InGameBGMFever();
 
-				Account_Manager.instance.IncreamentDailyMission( MissionType.Shotderby_SingleFeverTime );
+				Account_Manager.instance.IncrementDailyMission( MissionType.Shotderby_SingleFeverTime );
 
 				Account_Manager.instance.IncrementAchievement("ACHIEVEMENT_ID_19", 1, null);
 				Account_Manager.instance.IncrementAchievement("ACHIEVEMENT_ID_20", 1, null);
@@ -754,12 +754,12 @@ public class GameLogic_Shotderby : MonoBehaviour
 	/// <summary>
 	/// Multiplayer always uses the first scene so both sides play the same court.
 	/// </summary>
-	public static int SceneLoad_Shoyderby( bool isMulti )
+	public static int SceneLoad_Shotderby( bool isMulti )
 	{
-		int i = Random.Range( 0, sceneAraay.Length );
+		int i = Random.Range( 0, sceneArray.Length );
 		if( isMulti == true ) i = 0;
 
-        Application.LoadLevelAdditive( sceneAraay[ i ] );
+        Application.LoadLevelAdditive( sceneArray[ i ] );
 		return i;
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class InPlayManager : MonoBehaviour
 {
-	public static InPlayManager Instnace;
+	public static InPlayManager Instance;
 
 	public GoalHoop southGoal;
 	public Transform pos_BackBoard;
@@ -15,7 +15,7 @@ public class InPlayManager : MonoBehaviour
 
 	private void Awake()
 	{
-		Instnace = this;
+		Instance = this;
 	}
 }
 

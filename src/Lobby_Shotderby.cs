@@ -42,7 +42,7 @@ public class Lobby_Shotderby : MonoBehaviour
 	/// </summary>
 	IEnumerator Co_StartGame( bool isMulti )
 	{
-		GameLogic_Shotderby.SceneLoad_Shoyderby( isMulti );
+		GameLogic_Shotderby.SceneLoad_Shotderby( isMulti );
 		yield return null;
 		gameObject.SetActive( false );
 

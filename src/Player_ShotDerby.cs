@@ -152,7 +152,7 @@ public class Player_ShotDerby : MonoBehaviour
 		{
 			ball.Set_Special();
 		}
-		ball.ShootRelese( velocity, isFeverMode );
+		ball.ShootRelease( velocity, isFeverMode );
 
 		if( isMe == true )
 		{

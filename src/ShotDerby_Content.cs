@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The scenes and prefabs, written as code: "2. Game" (the court, hoop, camera, UI, managers and
-/// lobby), the six courts of GameLogic_Shotderby.sceneAraay, the two player models and the ball.
+/// lobby), the six courts of GameLogic_Shotderby.sceneArray, the two player models and the ball.
 /// The hoop's ring is eight posts; the goal trigger hangs under it; the backboard is wide
 /// enough that a bank shot from the side spots reaches it.
 /// </summary>
@@ -11,7 +11,7 @@ public static class ShotDerby_Content
 	public static void Register()
 	{
 		Application.scenes[ "2. Game" ] = Build_Game;
-		foreach( string court in GameLogic_Shotderby.sceneAraay )
+		foreach( string court in GameLogic_Shotderby.sceneArray )
 		{
 			Application.scenes[ court ] = () => Build_Court( court );
 		}

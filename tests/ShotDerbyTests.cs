@@ -56,7 +56,7 @@ public class ShotDerbyTests
 		Assert.Contains( "Time: 90", Play( "click GameLogic ButtonDelegate_TutorialPopUp", "wait 0.5" ) );
 		Assert.Equal( 0, Game.playerMe.curPosIndex );
 
-		Transform camera = InPlayManager.Instnace.gameViewCamera.transform;
+		Transform camera = InPlayManager.Instance.gameViewCamera.transform;
 		Play( "swipe 0 300", "wait 0.3" );
 		Assert.True( camera.localEulerAngles.x < -15f );
 		Play( "wait 0.8" );
