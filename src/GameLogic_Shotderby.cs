@@ -82,35 +82,35 @@ public class GameLogic_Shotderby : MonoBehaviour
 	/// </summary>
 	void Init_ShootPosArray()
 	{
-		Vector3 x2 = new Vector3( 1f, 0f, 1f ).normalized;
-		Vector3 x3 = x2;
-		x3.x *= -1f;
+		Vector3 forwardRight = new Vector3( 1f, 0f, 1f ).normalized;
+		Vector3 forwardLeft = forwardRight;
+		forwardLeft.x *= -1f;
 
 
-		Vector3 temp = goal.transform.position;
-		temp.y = 0f;
+		Vector3 center = goal.transform.position;
+		center.y = 0f;
 
         shootPosArray = new Vector3[ 17 ];
-		shootPosArray[ 0 ] = temp + ( Vector3.forward * 6.8f );
-		shootPosArray[ 1 ] = temp + ( x2 * 6.8f );
-		shootPosArray[ 2 ] = temp + ( Vector3.right * 6.65f );
-		shootPosArray[ 3 ] = temp + ( x3 * 6.8f );
-		shootPosArray[ 4 ] = temp + ( Vector3.left * 6.65f );
+		shootPosArray[ 0 ] = center + ( Vector3.forward * 6.8f );
+		shootPosArray[ 1 ] = center + ( forwardRight * 6.8f );
+		shootPosArray[ 2 ] = center + ( Vector3.right * 6.65f );
+		shootPosArray[ 3 ] = center + ( forwardLeft * 6.8f );
+		shootPosArray[ 4 ] = center + ( Vector3.left * 6.65f );
 
-		shootPosArray[ 5 ] = temp + ( Vector3.forward * 5.30f );
-		shootPosArray[ 6 ] = temp + ( x2 * 5.30f );
-		shootPosArray[ 7 ] = temp + ( Vector3.right * 5.15f );
-		shootPosArray[ 8 ] = temp + ( x3 * 5.30f );
-		shootPosArray[ 9 ] = temp + ( Vector3.left * 5.15f );
+		shootPosArray[ 5 ] = center + ( Vector3.forward * 5.30f );
+		shootPosArray[ 6 ] = center + ( forwardRight * 5.30f );
+		shootPosArray[ 7 ] = center + ( Vector3.right * 5.15f );
+		shootPosArray[ 8 ] = center + ( forwardLeft * 5.30f );
+		shootPosArray[ 9 ] = center + ( Vector3.left * 5.15f );
 
-		shootPosArray[ 10 ] = temp + ( Vector3.forward * 3.00f );
-		shootPosArray[ 11 ] = temp + ( x2 * 3.00f );
-		shootPosArray[ 12 ] = temp + ( Vector3.right * 2.85f );
-		shootPosArray[ 13 ] = temp + ( x3 * 3.00f );
-		shootPosArray[ 14 ] = temp + ( Vector3.left * 2.85f );
+		shootPosArray[ 10 ] = center + ( Vector3.forward * 3.00f );
+		shootPosArray[ 11 ] = center + ( forwardRight * 3.00f );
+		shootPosArray[ 12 ] = center + ( Vector3.right * 2.85f );
+		shootPosArray[ 13 ] = center + ( forwardLeft * 3.00f );
+		shootPosArray[ 14 ] = center + ( Vector3.left * 2.85f );
 
-		shootPosArray[ 15 ] = temp + ( x2 * 1.25f );
-		shootPosArray[ 16 ] = temp + ( x3 * 1.25f );
+		shootPosArray[ 15 ] = center + ( forwardRight * 1.25f );
+		shootPosArray[ 16 ] = center + ( forwardLeft * 1.25f );
 	}
 
 	/// <summary>
@@ -184,21 +184,21 @@ public class GameLogic_Shotderby : MonoBehaviour
 	Player_ShotDerby LoadModel( string modelStr )
 	{
 		GameObject model = Resources.Load( modelStr ) as GameObject;
-		Player_ShotDerby temp = ( Instantiate( model ) as GameObject ).GetComponent< Player_ShotDerby >();
-		temp.transform.localEulerAngles = new Vector3( 0f, -180f, 0f );
-		temp.transform.position = new Vector3( -2f, 0f, -3f );
+		Player_ShotDerby player = ( Instantiate( model ) as GameObject ).GetComponent< Player_ShotDerby >();
+		player.transform.localEulerAngles = new Vector3( 0f, -180f, 0f );
+		player.transform.position = new Vector3( -2f, 0f, -3f );
 
 		CourtInfo courtInfo = gameObject.GetComponent<CourtInfo>();
 		if(courtInfo!=null && courtInfo.tex_Court!=null)
 		{
-			Renderer[] rens = temp.GetComponentsInChildren<Renderer>();
+			Renderer[] rens = player.GetComponentsInChildren<Renderer>();
 			for(int i=0; i<rens.Length;i++)
 			{
 				rens[i].material.SetTexture("_ShadowTex", courtInfo.tex_Court);
 			}
 		}
 
-		return temp;
+		return player;
 	}
 
 	/// <summary>
