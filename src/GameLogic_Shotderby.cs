@@ -525,8 +525,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 				continue;
 			}
 
-			Vector3 dir = Vector3.zero;
-			dir = ( playerMe.transform.position - playerEnemy.transform.position ).normalized;
+			Vector3 dir = ( playerMe.transform.position - playerEnemy.transform.position ).normalized;
 			
 			float dot = Vector3.Dot( playerMe.transform.forward, dir );
 
@@ -642,8 +641,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 			}
 			else
 			{
-				float fv = curFeverScore;
-				UI_ShotDerbyIngame.instance.Set_FeverGage( fv / 5000f );
+				UI_ShotDerbyIngame.instance.Set_FeverGage( curFeverScore / 5000f );
 			}
 		}
 	}
@@ -716,10 +714,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 			float percent_Power = 0.2f;
 			float percent = 0.9f + ( percent_Power * comboCount );
 
-			float fvResult = result;
-
-			fvResult *= percent;
-			result = (int)fvResult; 
+			result = (int)( result * percent );
 		}
 
 		return result;
